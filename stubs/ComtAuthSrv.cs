@@ -1,4 +1,4 @@
-// Stands in for the authentication server's module types, which the server that loads the module provides.
+// Stands in for the authentication server's module types.
 using System.Collections.Generic;
 
 namespace Solbetec
