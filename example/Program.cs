@@ -18,7 +18,7 @@ namespace Solbetec.AuthModules
             AuthCode authCode = module.auth(values, out string[] logMessages);
             Console.WriteLine(module.getName() + ": " + module.getDescription());
             Console.WriteLine(authCode.code);
-            foreach (string key in values["userAttributeRequest"].Prepend("groups").Where(values.ContainsKey))
+            foreach (string key in values["userAttributeRequest"].Prepend("groups").Except(new[] { "password" }).Where(values.ContainsKey))
             {
                 Console.WriteLine(key + ": " + string.Join(",", values[key]));
             }
