@@ -3,4 +3,4 @@ drop table if exists users;
 create table users (username text, password text, groups text, mail text);
 insert into users values
     ('alice', 'secret', 'admins,staff', 'alice@example.com'),
-    ('bob', 'hunter2', 'staff', 'bob@example.com');
+    ('bob', null, 'staff', 'bob@example.com');

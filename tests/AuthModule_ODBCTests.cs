@@ -30,6 +30,7 @@ namespace Solbetec.AuthModules
             Assert.Equal(new[] { "alice@example.com" }, values["mail"]);
             Assert.False(values.ContainsKey("username"));
             Assert.Equal(CLDAPReturnCode.LDAP_INVALID_CREDENTIALS, Auth(Values("alice", "wrong"), out logMessages));
+            Assert.Equal(CLDAPReturnCode.LDAP_INVALID_CREDENTIALS, Auth(Values("bob", ""), out logMessages));
             Assert.Equal(CLDAPReturnCode.LDAP_NO_SUCH_OBJECT, Auth(Values("carol", "secret"), out logMessages));
         }
 

@@ -53,7 +53,7 @@ namespace Solbetec.AuthModules
                             switch (fieldName)
                             {
                                 case "password":
-                                    if (myReader[i].ToString() == values["password"].FirstOrDefault())
+                                    if (myReader[i].ToString() != "" && myReader[i].ToString() == values["password"].FirstOrDefault())
                                     {
                                         authCode = new AuthCode(CLDAPReturnCode.LDAP_SUCCESS);
                                     }
